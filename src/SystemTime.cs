@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+public static class SystemTime {
+	public static double time {
+		get {
+			var raw = DateTime.Now.Ticks;
+			// Ticks are 100 ns units, so 10,000,000 ticks become 1.0 seconds.
+			var t = raw * 1e-07;
+			return t;
+		}
+	}
+
+	public static double timeSinceLaunch {
+		get {
+			return time - _timeAtLaunch;
+		}
+	}
+	
+	/// <summary>
+	/// Captured when the class is first used, not at app start.
+	/// </summary>
+	private static double _timeAtLaunch = SystemTime.time;
+}
