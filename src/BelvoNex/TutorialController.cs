@@ -57,6 +57,7 @@ namespace BelvoNex
             }
 
             instance = this;
+            DontDestroyOnLoad(gameObject);
             levelsStartedIndexes = new List<int>();
             isEnabledTutorial = false;
         }

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part and no more. It starts the ad server stand-in, builds scene 0,
+/// loads the menu, then runs frames and reads commands from standard input, one a line.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        AdServer server = AdServer.Start(0, args.Length > 0 ? args[0] : "admobinterstitial,adcolony,qualatrainterstitial", "10");
+        Environment.SetEnvironmentVariable("STUB_WEB_HOST", "127.0.0.1:" + server.Port);
+        Console.WriteLine("ad server stand-in on 127.0.0.1:" + server.Port);
+        Player.LoadLevel(0, Scenes.Start);
+        Player.Frame();
+        Player.LoadLevel(1, Scenes.Menu);
+        Player.Frame();
+
+        string line;
+        while (!Player.Quitting && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ');
+            string rest = line.Trim().Substring(words[0].Length).Trim();
+            switch (words[0])
+            {
+                case "run": Player.Run(float.Parse(rest)); break;
+                case "click": Hold(rest); Release(); break;
+                case "hold": Hold(rest); break;
+                case "release": Release(); break;
+                case "press": Player.PressButton(rest); Player.Frame(); break;
+                case "type": Player.Type(rest); Player.Frame(); break;
+                case "send": Send(words); break;
+                case "load": Player.LoadLevel(int.Parse(rest), Scenes.ByIndex(int.Parse(rest))); Player.Frame(); break;
+                case "pause": Player.Pause(true); break;
+                case "resume": Player.Pause(false); break;
+                case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+                case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+                case "screen": Console.WriteLine(string.Join(Environment.NewLine, Player.Screen())); break;
+                case "quit": Player.Quit(); break;
+                case "": break;
+                default: Console.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        server.Stop();
+    }
+
+    /// <summary>Presses on the named object, through the camera whose view holds it.</summary>
+    static void Hold(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        Camera cam = target == null ? null : ((Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera))).FirstOrDefault(c =>
+        {
+            Vector3 p = c.WorldToScreenPoint(target.transform.position);
+            return p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y < Screen.height;
+        });
+        if (cam == null)
+        {
+            Console.WriteLine("nothing on the screen is called " + name);
+            return;
+        }
+        Player.MouseDown(cam.WorldToScreenPoint(target.transform.position));
+        Player.Frame();
+    }
+
+    static void Release()
+    {
+        Player.MouseUp();
+        Player.Frame();
+    }
+
+    /// <summary>send OBJECT MESSAGE [ARG]: ARG is the object of that name if there is one.</summary>
+    static void Send(string[] words)
+    {
+        GameObject receiver = words.Length > 2 ? GameObject.Find(words[1]) : null;
+        if (receiver == null)
+        {
+            Console.WriteLine("no object " + (words.Length > 1 ? words[1] : ""));
+            return;
+        }
+        if (words.Length == 3)
+        {
+            receiver.SendMessage(words[2]);
+            return;
+        }
+        string text = string.Join(" ", words.Skip(3));
+        GameObject argument = GameObject.Find(text);
+        receiver.SendMessage(words[2], argument != null ? (object)argument : text);
+    }
+}
