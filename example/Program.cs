@@ -49,18 +49,13 @@ public static class Program
     /// <summary>Presses on the named object, through the camera whose view holds it.</summary>
     static void Hold(string name)
     {
-        GameObject target = GameObject.Find(name);
-        Camera cam = target == null ? null : ((Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera))).FirstOrDefault(c =>
-        {
-            Vector3 p = c.WorldToScreenPoint(target.transform.position);
-            return p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y < Screen.height;
-        });
-        if (cam == null)
+        Vector3? point = Scenes.ScreenPoint(name);
+        if (point == null)
         {
             Console.WriteLine("nothing on the screen is called " + name);
             return;
         }
-        Player.MouseDown(cam.WorldToScreenPoint(target.transform.position));
+        Player.MouseDown(point.Value);
         Player.Frame();
     }
 

@@ -19,6 +19,21 @@ public static class Scenes
         return new Action[] { Start, Menu, Level }[index];
     }
 
+    /// <summary>Where the named object is on the screen, through the camera whose view holds it; null when none does.</summary>
+    public static Vector3? ScreenPoint(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        foreach (Camera cam in target == null ? new Camera[0] : (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
+        {
+            Vector3 p = cam.WorldToScreenPoint(target.transform.position);
+            if (p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y < Screen.height)
+            {
+                return p;
+            }
+        }
+        return null;
+    }
+
     static Texture2D Art(string name)
     {
         return new Texture2D(1, 1) { name = name };

@@ -188,7 +188,8 @@ namespace BelvoNex
         }
 
         /// <summary>
-        ///     Each follower of the chain keeps within followDistance of the one before it.
+        ///     Each follower of the chain keeps within followDistance of the one before it, and
+        ///     faces it while it is drawn along.
         /// </summary>
         private void TrailFollowers()
         {
@@ -200,10 +201,24 @@ namespace BelvoNex
                 if (offset.magnitude > followDistance)
                 {
                     follower.position = before.position + offset.normalized * followDistance;
+                    follower.forward = -offset;
                 }
 
                 before = follower;
             }
+        }
+
+        /// <summary>
+        ///     Bonds a follower to the end of the chain, behind the last of it.
+        /// </summary>
+        /// <param name="follower">Follower.</param>
+        public void Bond(Transform follower)
+        {
+            Transform last = 0 == followers.Count ? transform : followers[followers.Count - 1];
+
+            follower.position = last.position - last.forward * followDistance;
+            follower.rotation = last.rotation;
+            followers.Add(follower);
         }
 
         /// <summary>
@@ -213,7 +228,7 @@ namespace BelvoNex
         {
             if ("Follower" == obj.transform.tag && false == followers.Contains(obj.transform))
             {
-                followers.Add(obj.transform);
+                Bond(obj.transform);
             }
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace BelvoNex
@@ -34,11 +33,7 @@ namespace BelvoNex
                 return;
             }
 
-            List<Transform> followers = ViralLeader.instance.followers;
-            Transform last = 0 == followers.Count ? ViralLeader.instance.transform : followers[followers.Count - 1];
-
-            follower.transform.position = last.position - last.forward * ViralLeader.followDistance;
-            followers.Add(follower.transform);
+            ViralLeader.instance.Bond(follower.transform);
         }
     }
 }
