@@ -106,7 +106,8 @@ public static class Scenes
         banner.adMobPublisherIdIOS = "banner-ios";
         banner.placement = AdPosition.Bottom;
 
-        Make("QuitController", Vector3.zero);
+        // The game's back-button controller: the ad player hides it while its own screens show.
+        UnityEngine.Object.DontDestroyOnLoad(Make("QuitController", Vector3.zero));
         Make("Game", Vector3.zero).AddComponent<Game>();
     }
 

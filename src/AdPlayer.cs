@@ -1285,6 +1285,7 @@ public class AdPlayer : MonoBehaviour
 		yield return new WaitForSecondsRealtime(0.3f);
 		if (myQuitMenu != null) {
 			myQuitMenu.SetActive( true );
+			myQuitMenu.GetComponent<quitMenu>().doNotShowResume = resumeQuitMenuStatus;
 			myQuitMenu = null;
 		}
 	}
@@ -2462,7 +2463,6 @@ public class AdPlayer : MonoBehaviour
 			Debug.Log(" VAD*qualatra Interstitial*******------------------****** activate quit controller 1: ");
 		
 		waitActivateQuitSet = true;
-		setQuitButtonController = false;
 		loadingActivated = false;
 		
 		

@@ -1,10 +1,10 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): interstitials, the rewarded video
-// and banners, with the members the game scripts call. No ad network is reached. A load succeeds
-// and raises its loaded event at once; AdRequest.NoFill = true makes every load of every ad SDK
-// stand-in fail with its failed event. Showing a full-screen ad raises opening (and rewarded for
-// the rewarded video), then closed; the app is paused at once and resumed on the next frame, as a
-// phone does when a native ad covers the game. A shown banner is drawn on the screen with its
-// position. Loads and shows are printed.
+// and banners, with the members the game scripts call. No ad network is reached. A load answers on
+// the next frame, as the SDK's callbacks come later: it succeeds and raises its loaded event, unless
+// AdRequest.NoFill = true, which makes every load of every ad SDK stand-in fail with its failed
+// event. Showing a full-screen ad raises opening (and rewarded for the rewarded video), then closed;
+// the app is paused at once and resumed on the next frame, as a phone does when a native ad covers
+// the game. A shown banner is drawn on the screen with its position. Loads and shows are printed.
 using System;
 using UnityEngine;
 
@@ -67,20 +67,25 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdRewarded;
 
         internal string kind, adUnitId;
+        internal bool destroyed;
         bool loaded;
 
         internal void Load(AdRequest request)
         {
             Console.WriteLine("[AdMob] load " + kind + " " + adUnitId + request.Tags + (AdRequest.NoFill ? ": no fill" : ""));
-            loaded = !AdRequest.NoFill;
-            if (loaded && OnAdLoaded != null)
+            bool noFill = AdRequest.NoFill;
+            Player.NextFrame(() =>
             {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
-            if (!loaded && OnAdFailedToLoad != null)
-            {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            }
+                loaded = !noFill && !destroyed;
+                if (loaded && OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+                if (noFill && !destroyed && OnAdFailedToLoad != null)
+                {
+                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                }
+            });
         }
 
         public bool IsLoaded() { return loaded; }
@@ -121,7 +126,7 @@ namespace GoogleMobileAds.Api
         }
 
         public void LoadAd(AdRequest request) { Load(request); }
-        public void Destroy() { }
+        public void Destroy() { destroyed = true; }
     }
 
     public class RewardBasedVideoAd : FullScreenAd
@@ -164,15 +169,23 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Console.WriteLine("[AdMob] load " + onScreen.text + request.Tags + (AdRequest.NoFill ? ": no fill" : ""));
-            onScreen.loaded = !AdRequest.NoFill;
-            if (onScreen.loaded && OnAdLoaded != null)
+            bool noFill = AdRequest.NoFill;
+            Player.NextFrame(() =>
             {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
-            if (!onScreen.loaded && OnAdFailedToLoad != null)
-            {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            }
+                if (!onScreen)
+                {
+                    return;
+                }
+                onScreen.loaded = !noFill;
+                if (!noFill && OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+                if (noFill && OnAdFailedToLoad != null)
+                {
+                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                }
+            });
         }
 
         public void Show() { onScreen.shown = true; }
