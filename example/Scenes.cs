@@ -88,11 +88,16 @@ public static class Scenes
         global.appName = "example.game";
         global.global_app_build_id = "example_android";
         global.ownApps = "example.other";
+        // A family app: no ad network is set up before the player gives a year of birth.
+        global.familyApp = true;
+        global.ageVerification = true;
 
         GameObject ads = Make("AdPlayer", Vector3.zero);
         AdPlayer adPlayer = ads.AddComponent<AdPlayer>();
         adPlayer.adOrder = new string[] { "admobinterstitial", "adcolony", "qualatrainterstitial" };
         adPlayer.blackTexture = Art("black");
+        adPlayer.AdmobIncentiveActive = true;
+        adPlayer.QualatraNoConnectionActive = true;
         Make("Qualatra Interstitial", Vector3.zero, ads.transform).AddComponent<qualatraInterstitial>().interstitialImage = Art("house_ad_1");
         Make("Qualatra No Connection", Vector3.zero, ads.transform).AddComponent<qualatraNoConnection>().noConnectionImage = Art("no_connection");
 

@@ -26,6 +26,8 @@ public class AdTests
         }
         server = AdServer.Start(0, list, wait);
         Environment.SetEnvironmentVariable("STUB_WEB_HOST", "127.0.0.1:" + server.Port);
+        // A player who gave a year of birth before; the family app's tests forget it.
+        PlayerPrefs.SetInt("ageVerifYear", 1990);
         string inSceneZero = Printed.During(() =>
         {
             Player.LoadLevel(0, Scenes.Start);
@@ -65,13 +67,9 @@ public class AdTests
     [Fact]
     public void AtStartTheListedNetworksTheInspectorAllowsAreSetUp()
     {
-        string printed = Start("admobinterstitial,adcolony,flurry,admobincentive,qualatrainterstitial", "0", () =>
-        {
-            Ads.AdColonyActive = false;
-            Ads.AdmobIncentiveActive = true;
-        });
+        string printed = Start("admobinterstitial,adcolony,flurry,admobincentive,qualatrainterstitial", "0", () => Ads.AdColonyActive = false);
 
-        Assert.Contains("videoad_unity_android.pl app_name=example.game build_id=example_android own_apps=example.other getPrioList=y\n", printed);
+        Assert.Contains("videoad_unity_android.pl app_name=example.game build_id=example_android own_apps=example.other y=1990 getPrioList=y\n", printed);
         Assert.Contains("[AdMob] load interstitial YOUR_ADMOB_INTERSTITIAL_ID", printed);
         Assert.Contains("[AdMob] load rewarded video", printed);
         Assert.Contains("[Flurry] load Basic_Interstitial", printed);
@@ -166,7 +164,7 @@ public class AdTests
     [Fact]
     public void TheRewardedAdAnswersWhetherItRewarded()
     {
-        Start("admobincentive,admobinterstitial", "0", () => Ads.AdmobIncentiveActive = true);
+        Start("admobincentive,admobinterstitial");
         Assert.True(Ads.areThereIncentiveAds());
         string printed = Show("QualatraShowVideoAdIncentive");
         Assert.Contains("[AdMob] show rewarded video", printed);
@@ -195,7 +193,7 @@ public class AdTests
     [Fact]
     public void OfflineTheNoConnectionScreenShowsOnlyWhenActive()
     {
-        Start("admobinterstitial", "0", () => Ads.QualatraNoConnectionActive = true);
+        Start("admobinterstitial");
         Application.internetReachability = NetworkReachability.NotReachable;
         Show();
         Assert.Contains("texture no_connection", Screen);
@@ -239,8 +237,7 @@ public class AdTests
 
     static void Family()
     {
-        Global.familyApp = true;
-        Global.ageVerification = true;
+        PlayerPrefs.SetInt("ageVerifYear", 0);
     }
 
     static string EnterYear(string year)
