@@ -14,11 +14,14 @@ namespace QualatraWeb {
 		public string textResult = "";
 
 		/// <summary>
-		/// Every read makes a new helper, so requests that run at the same time do not mix.
+		/// Every read makes a new helper, so requests that run at the same time do not mix. It is
+		/// kept across scenes, as its callers are, until destroyInstance.
 		/// </summary>
 		public static KCWeb Instance {
 			get {
-				return new GameObject("KCWeb").AddComponent<KCWeb>();
+				GameObject helper = new GameObject("KCWeb");
+				DontDestroyOnLoad(helper);
+				return helper.AddComponent<KCWeb>();
 			}
 		}
 

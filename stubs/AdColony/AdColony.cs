@@ -10,8 +10,8 @@ using UnityEngine;
 
 namespace AdColony
 {
-    public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
-    public enum AdsIAPEngagementType { AdColonyIAPEngagementEndCard, AdColonyIAPEngagementOverlay }
+    public enum AdOrientationType { AdColonyOrientationAll }
+    public enum AdsIAPEngagementType { AdColonyIAPEngagementEndCard }
 
     public class AppOptions
     {

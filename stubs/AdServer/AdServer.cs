@@ -16,8 +16,8 @@ public class AdServer
     readonly HttpListener listener = new HttpListener();
 
     public int Port { get; private set; }
-    public string List { get; set; }
-    public string Wait { get; set; }
+    public string List { get; private set; }
+    public string Wait { get; private set; }
 
     /// <summary>Port 0 takes a free one.</summary>
     public static AdServer Start(int port, string list, string wait)

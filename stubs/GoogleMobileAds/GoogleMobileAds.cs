@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum Gender { Unknown, Male, Female }
+    public enum Gender { Male }
     public enum AdPosition { Top, Bottom }
 
     public class AdSize

@@ -124,7 +124,7 @@ namespace UnityEngine
         }
     }
 
-    public enum QueueMode { CompleteOthers, PlayNow }
+    public enum QueueMode { CompleteOthers }
 
     public class AnimationState
     {

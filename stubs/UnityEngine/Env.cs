@@ -8,11 +8,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, WSAPlayerX86 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
-    public enum AndroidActivityIndicatorStyle { DontShow, Large, InversedLarge, Small, InversedSmall }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft }
+    public enum AndroidActivityIndicatorStyle { Small }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public enum SystemLanguage
     {

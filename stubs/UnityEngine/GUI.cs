@@ -3,7 +3,7 @@
 // (Player.Screen()), and a button answers true when the host pressed its text (Player.PressButton).
 namespace UnityEngine
 {
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { StretchToFill }
 
     public class GUIStyleState
     {
