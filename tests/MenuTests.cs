@@ -69,6 +69,20 @@ public class MenuTests
         Assert.Equal(LevelManager.Mode.ShowLevels, LevelManager.instance.mode);
     }
 
+    [Fact]
+    public void TheQuitMenuResumesOrQuits()
+    {
+        Menu();
+        Player.PressButton("Resume");
+        Player.Frame();
+        Assert.Null(GameObject.Find("Quit Menu"));
+
+        Menu();
+        Player.PressButton("Quit");
+        Player.Frame();
+        Assert.True(Player.Quitting);
+    }
+
     static string[] Created(string button)
     {
         Player.PressButton(button);
