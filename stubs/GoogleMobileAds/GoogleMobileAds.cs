@@ -56,8 +56,8 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>What the full-screen ads share: load, show with pause and resume, events.</summary>
-    public class FullScreenAd
+    /// <summary>What the ad views share: their events, and a load answered on the next frame.</summary>
+    public class AdView
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -66,40 +66,42 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
         public event EventHandler<EventArgs> OnAdRewarded;
 
-        internal string kind, adUnitId;
-        internal bool destroyed;
-        bool loaded;
+        internal string label;
+        internal bool loaded, destroyed;
 
         internal void Load(AdRequest request)
         {
-            Console.WriteLine("[AdMob] load " + kind + " " + adUnitId + request.Tags + (AdRequest.NoFill ? ": no fill" : ""));
+            Console.WriteLine("[AdMob] load " + label + request.Tags + (AdRequest.NoFill ? ": no fill" : ""));
             bool noFill = AdRequest.NoFill;
             Player.NextFrame(() =>
             {
-                loaded = !noFill && !destroyed;
+                if (destroyed)
+                {
+                    return;
+                }
+                loaded = !noFill;
                 if (loaded && OnAdLoaded != null)
                 {
                     OnAdLoaded(this, EventArgs.Empty);
                 }
-                if (noFill && !destroyed && OnAdFailedToLoad != null)
+                if (noFill && OnAdFailedToLoad != null)
                 {
                     OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
                 }
             });
         }
 
-        public bool IsLoaded() { return loaded; }
-
-        public void Show()
+        /// <summary>A full-screen ad covers the game: the app is paused, and resumed on the next frame.</summary>
+        internal void Cover(bool rewarded)
         {
             if (!loaded)
             {
                 return;
             }
             loaded = false;
-            Console.WriteLine("[AdMob] show " + kind + " " + adUnitId);
+            Console.WriteLine("[AdMob] show " + label);
             Raise(OnAdOpening);
-            if ("rewarded video" == kind)
+            if (rewarded)
             {
                 Raise(OnAdRewarded);
             }
@@ -117,19 +119,17 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd : FullScreenAd
+    public class InterstitialAd : AdView
     {
-        public InterstitialAd(string adUnitId)
-        {
-            kind = "interstitial";
-            this.adUnitId = adUnitId;
-        }
+        public InterstitialAd(string adUnitId) { label = "interstitial " + adUnitId; }
 
         public void LoadAd(AdRequest request) { Load(request); }
+        public bool IsLoaded() { return loaded; }
+        public void Show() { Cover(false); }
         public void Destroy() { destroyed = true; }
     }
 
-    public class RewardBasedVideoAd : FullScreenAd
+    public class RewardBasedVideoAd : AdView
     {
         static RewardBasedVideoAd instance;
 
@@ -137,73 +137,56 @@ namespace GoogleMobileAds.Api
 
         public static RewardBasedVideoAd Instance
         {
-            get { return instance ?? (instance = new RewardBasedVideoAd { kind = "rewarded video" }); }
+            get { return instance ?? (instance = new RewardBasedVideoAd()); }
         }
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            this.adUnitId = adUnitId;
+            label = "rewarded video " + adUnitId;
             Load(request);
         }
+
+        public bool IsLoaded() { return loaded; }
+        public void Show() { Cover(true); }
     }
 
-    public class BannerView
+    public class BannerView : AdView
     {
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
-
-        readonly BannerOnScreen onScreen;
+        internal bool shown = true, top;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            GameObject view = new GameObject("AdMob banner " + adUnitId);
+            label = "AdMob banner " + adUnitId + " at the " + position.ToString().ToLower();
+            top = AdPosition.Top == position;
+            GameObject view = new GameObject(label);
             UnityEngine.Object.DontDestroyOnLoad(view);
-            onScreen = view.AddComponent<BannerOnScreen>();
-            onScreen.text = "AdMob banner " + adUnitId + " at the " + position.ToString().ToLower();
-            onScreen.top = AdPosition.Top == position;
+            view.AddComponent<BannerOnScreen>().banner = this;
         }
 
-        public void LoadAd(AdRequest request)
-        {
-            Console.WriteLine("[AdMob] load " + onScreen.text + request.Tags + (AdRequest.NoFill ? ": no fill" : ""));
-            bool noFill = AdRequest.NoFill;
-            Player.NextFrame(() =>
-            {
-                if (!onScreen)
-                {
-                    return;
-                }
-                onScreen.loaded = !noFill;
-                if (!noFill && OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
-                }
-                if (noFill && OnAdFailedToLoad != null)
-                {
-                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                }
-            });
-        }
-
-        public void Show() { onScreen.shown = true; }
-        public void Hide() { onScreen.shown = false; }
-        public void Destroy() { UnityEngine.Object.Destroy(onScreen.gameObject); }
+        public void LoadAd(AdRequest request) { Load(request); }
+        public void Show() { shown = true; }
+        public void Hide() { shown = false; }
+        public void Destroy() { destroyed = true; }
     }
 
     /// <summary>The native banner view, drawn over the game while it is shown and loaded.</summary>
     class BannerOnScreen : MonoBehaviour
     {
-        internal string text;
-        internal bool shown = true, loaded, top;
+        internal BannerView banner;
+
+        void Update()
+        {
+            if (banner.destroyed)
+            {
+                Destroy(gameObject);
+            }
+        }
 
         void OnGUI()
         {
-            if (shown && loaded)
+            if (banner.shown && banner.loaded)
             {
-                GUI.Label(new Rect(0, top ? 0 : Screen.height - 50, Screen.width, 50), text);
+                GUI.Label(new Rect(0, banner.top ? 0 : Screen.height - 50, Screen.width, 50), banner.label);
             }
         }
     }
