@@ -154,6 +154,24 @@ public class LevelTests
     }
 
     [Fact]
+    public void ATouchHoldsAButtonUntilItsFingerLifts()
+    {
+        Play();
+        Vector3 button = Scenes.ScreenPoint("Move Forward").Value;
+        Player.Touch(new Touch { position = button, phase = TouchPhase.Began });
+        Player.Frame();
+        for (int i = 0; i < 30; i++)
+        {
+            Player.Touch(new Touch { position = button, phase = TouchPhase.Moved });
+            Player.Frame();
+        }
+        Player.Touch(new Touch { position = button, phase = TouchPhase.Ended });
+        Player.Frame();
+        Player.Run(1);
+        Assert.Equal(31 * 5 / 30f, Leader.position.z, 2);
+    }
+
+    [Fact]
     public void TouchedFollowersJoinTheChainAndTrailTheLeader()
     {
         Play();
