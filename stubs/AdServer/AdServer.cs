@@ -15,9 +15,9 @@ public class AdServer
 {
     readonly HttpListener listener = new HttpListener();
 
+    string list, wait;
+
     public int Port { get; private set; }
-    public string List { get; private set; }
-    public string Wait { get; private set; }
 
     /// <summary>Port 0 takes a free one.</summary>
     public static AdServer Start(int port, string list, string wait)
@@ -29,7 +29,7 @@ public class AdServer
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
         }
-        AdServer server = new AdServer { Port = port, List = list, Wait = wait };
+        AdServer server = new AdServer { Port = port, list = list, wait = wait };
         server.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         server.listener.Start();
         new Thread(server.Serve) { IsBackground = true }.Start();
@@ -54,7 +54,7 @@ public class AdServer
             string path = context.Request.Url.AbsolutePath;
             string form = new StreamReader(context.Request.InputStream).ReadToEnd();
             Console.WriteLine("[ad server] " + path + " " + WebUtility.UrlDecode(form.Replace("&", " ")));
-            string answer = Regex.IsMatch(path, @"videoad_unity_[^/]*\.pl$") ? List : path.EndsWith("adnw_unity.pl") ? Wait : null;
+            string answer = Regex.IsMatch(path, @"videoad_unity_[^/]*\.pl$") ? list : path.EndsWith("adnw_unity.pl") ? wait : null;
             context.Response.StatusCode = answer == null ? 404 : 200;
             byte[] body = Encoding.UTF8.GetBytes(answer ?? "not found");
             context.Response.OutputStream.Write(body, 0, body.Length);

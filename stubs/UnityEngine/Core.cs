@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && !this; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         /// <summary>Destroyed at the end of the frame.</summary>
         public static void Destroy(Object o) { Player.destroyQueue.Add(o); }
