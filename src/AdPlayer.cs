@@ -2380,8 +2380,8 @@ public class AdPlayer : MonoBehaviour
 
 						adSeen = true;
 						
-						StartCoroutine (waitActivateQuitMenu ());
 						internalShowAd ();
+						StartCoroutine (waitActivateQuitMenu ());
 						
 						StartCoroutine( adPlayedLog ("qualatrainterstitial", GetComponentInChildren<qualatraInterstitial>().myRedirectFilename) );
 						
@@ -2651,11 +2651,14 @@ public class AdPlayer : MonoBehaviour
 	#region ADCOLONY
 	
 	void AdColonyRestart() {
-		
+		AdColony.AdOptions adColonyAdOptions = new AdColony.AdOptions();
+		adColonyAdOptions.ShowPrePopup = true;
+		adColonyAdOptions.ShowPostPopup = true;
+		AdColony.Ads.RequestInterstitialAd (AdColonyZoneId, adColonyAdOptions);
 	}
 	
 	void AdColonyStop() {
-		
+		adColonyAd = null;
 	}
 	
 	/// <summary>

@@ -41,7 +41,7 @@ public class GlobalVariables : MonoBehaviour {
 
 	/// <summary>
 	/// Asks for the year of birth while age verification is on and none is known. A year that is
-	/// not a number, or lies ahead, is refused.
+	/// not a number, is not above 0, or lies ahead, is refused.
 	/// </summary>
 	void OnGUI () {
 		if (!ageVerification || ageVerifYear != 0)
@@ -52,7 +52,7 @@ public class GlobalVariables : MonoBehaviour {
 
 		if (GUI.Button(new Rect(Screen.width / 2 - 50, Screen.height / 2, 100, 40), "OK")) {
 			int year = 0;
-			if (int.TryParse(yearInput, out year) && year <= System.DateTime.Now.Year) {
+			if (int.TryParse(yearInput, out year) && year > 0 && year <= System.DateTime.Now.Year) {
 				ageVerifYear = year;
 				PlayerPrefs.SetInt("ageVerifYear", year);
 			} else {

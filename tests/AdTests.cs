@@ -116,7 +116,7 @@ public class AdTests
     [Fact]
     public void TheInHouseInterstitialCoversTheGameUntilClosedAndIsLogged()
     {
-        Start("qualatrainterstitial");
+        Start("qualatrainterstitial,admobinterstitial");
         Assert.Contains("AdMob banner", Screen);
         Show();
         Assert.Contains("texture house_ad_1 at (0, 0, 1280, 720)", Screen);
@@ -128,6 +128,7 @@ public class AdTests
         string printed = Press("Close");
         Assert.Equal(new[] { true }, Answers);
         Assert.Contains("ad_network=qualatrainterstitial ad_id=house_ad_1", printed);
+        Assert.DoesNotContain("[indicator shown]", printed);
         Player.Run(0.5f);
         Assert.DoesNotContain("house_ad_1", Screen);
         Assert.Contains("AdMob banner", Screen);
@@ -148,17 +149,16 @@ public class AdTests
     [Fact]
     public void TheSearchForANetworkGivesUpTwentySecondsAfterTheRequest()
     {
-        // Closed in time, the search goes on to the next network of the list.
-        Start("qualatrainterstitial,admobinterstitial");
+        Start("qualatrainterstitial,admobinterstitial", "0", () => Ads.debugMessages = true);
         Show("QualatraShowVideoAd", 5);
-        Assert.Contains("[indicator shown]", Press("Close"));
+        Assert.DoesNotContain("VAD*BREAK", Press("Close"));
+        Player.Run(1);
 
-        Start("qualatrainterstitial,admobinterstitial");
         Show("QualatraShowVideoAd", 25);
         string printed = Press("Close");
-        Assert.DoesNotContain("[indicator shown]", printed);
+        Assert.Contains("VAD*BREAK", printed);
         Assert.DoesNotContain("[AdMob] show", printed);
-        Assert.Equal(new[] { true }, Answers);
+        Assert.Equal(new[] { true, true }, Answers);
     }
 
     [Fact]
@@ -210,20 +210,33 @@ public class AdTests
     [Fact]
     public void InterstitialsStopOnABadDeviceAndRestartForTheNextAd()
     {
-        Start("admobinterstitial");
+        Start("adcolony,qualatrainterstitial,admobinterstitial");
         Ads.StopOnBadDeviceInterstitial();
         Assert.False(Ads.adstopped);
         SystemInfo.processorCount = 2;
         Ads.StopOnBadDeviceInterstitial();
         Assert.True(Ads.adstopped);
 
-        Assert.Contains("[AdMob] load interstitial", Printed.During(Ads.RestartAllInterstitial));
+        string printed = Printed.During(Ads.RestartAllInterstitial);
+        Assert.Contains("[AdMob] load interstitial", printed);
+        Assert.Contains("[AdColony] request", printed);
         Assert.False(Ads.adstopped);
 
-        Ads.StopAllInterstitial();
-        Assert.Contains("[AdMob] show interstitial", Show());
+        // Stopped while the list is fetched, the loaded AdColony ad is dropped: the next one plays.
+        Player.Frame();
+        printed = Printed.During(() =>
+        {
+            Ads.gameObject.SendMessage("QualatraShowVideoAd", GameObject.Find("Game"));
+            Ads.StopAllInterstitial();
+            Player.Run(1);
+        });
+        Assert.DoesNotContain("[AdColony] show", printed);
+        Press("Close");
+        Player.Run(1);
+
+        Assert.Contains("[AdColony] show", Show());
         Assert.False(Ads.adstopped);
-        Assert.Equal(new[] { true }, Answers);
+        Assert.Equal(new[] { true, true }, Answers);
     }
 
     [Fact]
@@ -262,6 +275,7 @@ public class AdTests
         EnterYear("abc");
         Assert.Contains("Please enter a valid year of birth", Screen);
         Assert.DoesNotContain("[ad server]", EnterYear((DateTime.Now.Year + 1).ToString()));
+        Assert.DoesNotContain("[ad server]", EnterYear("-1990"));
 
         int year = DateTime.Now.Year - 12;
         printed = EnterYear(year.ToString());
