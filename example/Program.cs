@@ -14,6 +14,10 @@ public static class Program
         Environment.SetEnvironmentVariable("STUB_WEB_HOST", "127.0.0.1:" + server.Port);
         Console.WriteLine("ad server stand-in on 127.0.0.1:" + server.Port);
         Player.LoadLevel(0, Scenes.Start);
+        if (args.Length > 1 && args[1] == "windows")
+        {
+            Scenes.WindowsHost();
+        }
         Player.Frame();
         Player.LoadLevel(1, Scenes.Menu);
         Player.Frame();

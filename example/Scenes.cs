@@ -116,6 +116,31 @@ public static class Scenes
         Make("Game", Vector3.zero).AddComponent<Game>();
     }
 
+    /// <summary>
+    /// What the app that hosts the game does on Windows: it loads the video ad the ad player asks
+    /// for, shows it over the paused game and reports its close. Joined to scene 0 by `windows`.
+    /// </summary>
+    public static void WindowsHost()
+    {
+        AdPlayer ads = GameObject.Find("QualatraVideoAds").GetComponent<AdPlayer>();
+        ads.RequestWindowsInterstitialEvent = arg =>
+        {
+            Console.WriteLine("[Windows] load video ad");
+            Player.NextFrame(() => ads.InterstitialWindowsReady = true);
+        };
+        ads.ShowWindowsInterstitialEvent = arg =>
+        {
+            Console.WriteLine("[Windows] show video ad");
+            Player.Pause(true);
+            Player.NextFrame(() =>
+            {
+                ads.InterstitialStatusResult("closed");
+                Player.Pause(false);
+            });
+        };
+        ads.CloseWindowsInterstitialEvent = arg => Console.WriteLine("[Windows] close video ad");
+    }
+
     // ---------------------------------------------------------------- scene 1: menu
 
     public static void Menu()

@@ -3794,7 +3794,10 @@ public class AdPlayer : MonoBehaviour
 		}
 	}
     
-	public void WindowsCreateAndLoadInterstitial() {}
+	public void WindowsCreateAndLoadInterstitial() {
+		if (RequestWindowsInterstitialEvent != null)
+			RequestWindowsInterstitialEvent.Invoke(this);
+	}
 	
 	/// <summary>
 	/// Called from the Windows side when the ad closes. It cancels the resume delay so the next

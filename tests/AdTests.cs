@@ -295,7 +295,9 @@ public class AdTests
     [Fact]
     public void TheWindowsInterstitialBlocksTheRaycastersUntilItIsClosed()
     {
-        Start("windowsinterstitial");
+        int asked = 0;
+        Start("windowsinterstitial", "0", () => Ads.RequestWindowsInterstitialEvent = arg => asked++);
+        Assert.Equal(1, asked);
         GraphicRaycaster open = new GameObject("Canvas").AddComponent<GraphicRaycaster>();
         GraphicRaycaster off = new GameObject("Canvas Off").AddComponent<GraphicRaycaster>();
         off.enabled = false;
