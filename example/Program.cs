@@ -33,6 +33,7 @@ public static class Program
                 case "click": Hold(rest); Release(); break;
                 case "hold": Hold(rest); break;
                 case "release": Release(); break;
+                case "swipe": Swipe(rest.Substring(0, rest.Length - words[words.Length - 1].Length).Trim(), words[words.Length - 1] == "left" ? -1 : 1); break;
                 case "press": Player.PressButton(rest); Player.Frame(); break;
                 case "type": Player.Type(rest); Player.Frame(); break;
                 case "send": Send(words); break;
@@ -67,6 +68,15 @@ public static class Program
     {
         Player.MouseUp();
         Player.Frame();
+    }
+
+    /// <summary>Presses on the named object, moves the pointer a quarter of the screen's width that way (-1 left, 1 right), lets go.</summary>
+    static void Swipe(string name, int way)
+    {
+        Hold(name);
+        Player.MouseMove(Input.mousePosition + new Vector3(way * Screen.width / 4f, 0, 0));
+        Player.Frame();
+        Release();
     }
 
     /// <summary>send OBJECT MESSAGE [ARG]: ARG is the object of that name if there is one.</summary>

@@ -25,24 +25,34 @@ public class MenuTests
 
     static void Tap(string name) { Tap(Scenes.ScreenPoint(name).Value); }
 
+    static void Swipe(string name, float by)
+    {
+        Vector3 from = Scenes.ScreenPoint(name).Value;
+        Player.MouseDown(from);
+        Player.Frame();
+        Player.MouseMove(from + new Vector3(by, 0, 0));
+        Player.Frame();
+        Player.MouseUp();
+        Player.Frame();
+    }
+
     static Renderer Back { get { return GameObject.Find("Back To Groups").GetComponent<Renderer>(); } }
 
     [Fact]
-    public void TappingAGroupOpensItsLevelsAndBackReturnsToTheFirstGroupAfterItsDelay()
+    public void SwipingTurnsTheGroupsATapOpensItsLevelsAndBackReturnsToTheFirstGroupAfterItsDelay()
     {
         Menu();
         Assert.False(Back.enabled);
 
-        Tap("Group 1");
-        Assert.Equal(LevelManager.Mode.ShowLevels, LevelManager.instance.mode);
-        Assert.NotNull(GameObject.Find("Level 1-2"));
+        Swipe("Group 1", -320);
+        Assert.Equal(LevelManager.Mode.ShowGroups, LevelManager.instance.mode);
         Assert.Null(GameObject.Find("Group 1"));
+        Tap("Group 2");
+        Assert.Equal(LevelManager.Mode.ShowLevels, LevelManager.instance.mode);
+        Assert.NotNull(GameObject.Find("Level 2-2"));
+        Assert.Null(GameObject.Find("Group 2"));
         Assert.True(Back.enabled);
 
-        // As if the levels of the second group were shown, with the page count not yet known.
-        LevelManager.instance.currentPage = 2;
-        LevelManager.instance.countPages = 0;
-        LevelManager.instance.EnableGroupShowing(false);
         Tap("Back To Groups");
         Assert.Equal(LevelManager.Mode.ShowLevels, LevelManager.instance.mode);
         Player.Run(0.4f);
@@ -62,6 +72,17 @@ public class MenuTests
         Tap(back);
         Player.Run(0.5f);
         Assert.Equal(LevelManager.Mode.ShowGroups, LevelManager.instance.mode);
+
+        // A swipe, here by touch, past the last group page stays on it.
+        Swipe("Group 1", -320);
+        Vector3 page = Scenes.ScreenPoint("Group 2").Value;
+        Player.Touch(new Touch { position = page, phase = TouchPhase.Began });
+        Player.Frame();
+        Player.Touch(new Touch { position = page - new Vector3(320, 0, 0), phase = TouchPhase.Ended });
+        Player.Frame();
+        Assert.Equal(2, LevelManager.instance.currentPage);
+        Swipe("Group 2", 320);
+        Assert.Equal(1, LevelManager.instance.currentPage);
 
         Tap("Group 1");
         Tap(new Vector3(back.x + 200, back.y, 0));

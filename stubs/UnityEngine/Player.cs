@@ -215,6 +215,9 @@ namespace UnityEngine
 
         public static void MouseUp() { Input.pendingUp = true; }
 
+        /// <summary>The pointer moves, held or not.</summary>
+        public static void MouseMove(Vector2 position) { Input.mousePosition = position; }
+
         /// <summary>The touches of the next frame.</summary>
         public static void Touch(params Touch[] touches) { Input.pendingTouches = touches; }
 
