@@ -42,6 +42,8 @@ public static class Program
                 case "resume": Player.Pause(false); break;
                 case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
                 case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+                case "nofill": GoogleMobileAds.Api.AdRequest.NoFill = true; break;
+                case "fill": GoogleMobileAds.Api.AdRequest.NoFill = false; break;
                 case "screen": Console.WriteLine(string.Join(Environment.NewLine, Player.Screen())); break;
                 case "quit": Player.Quit(); break;
                 case "": break;
@@ -79,22 +81,30 @@ public static class Program
         Release();
     }
 
-    /// <summary>send OBJECT MESSAGE [ARG]: ARG is the object of that name if there is one.</summary>
+    /// <summary>
+    /// send OBJECT MESSAGE [ARG]: OBJECT is the longest run of leading words that names an object;
+    /// ARG is the object of that name if there is one.
+    /// </summary>
     static void Send(string[] words)
     {
-        GameObject receiver = words.Length > 2 ? GameObject.Find(words[1]) : null;
+        GameObject receiver = null;
+        int n = words.Length - 1;
+        while (receiver == null && --n > 0)
+        {
+            receiver = GameObject.Find(string.Join(" ", words.Skip(1).Take(n)));
+        }
         if (receiver == null)
         {
             Console.WriteLine("no object " + (words.Length > 1 ? words[1] : ""));
             return;
         }
-        if (words.Length == 3)
+        if (words.Length == n + 2)
         {
-            receiver.SendMessage(words[2]);
+            receiver.SendMessage(words[n + 1]);
             return;
         }
-        string text = string.Join(" ", words.Skip(3));
+        string text = string.Join(" ", words.Skip(n + 2));
         GameObject argument = GameObject.Find(text);
-        receiver.SendMessage(words[2], argument != null ? (object)argument : text);
+        receiver.SendMessage(words[n + 1], argument != null ? (object)argument : text);
     }
 }
