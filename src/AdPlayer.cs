@@ -790,6 +790,8 @@ public class AdPlayer : MonoBehaviour
 							
 							partInt++;
 						}
+						// A wait after ":" on the first entry is for the next fetch; the key is set up.
+						adOrder[0] = adOrder[0].Split(":"[0])[0];
 					}
 				}
 				
@@ -1902,8 +1904,10 @@ public class AdPlayer : MonoBehaviour
 		}
 		
 		// No network started, or the one that played has just been finalised. Restore the UI and
-		// send the result to the caller.
+		// send the result to the caller, unless a nested call from the finishing player has already
+		// ended the cycle and answered.
 		if (adStarted == false) {
+			bool answerCaller = showingAd;
 
 			
 			if(debugMessages)
@@ -1931,7 +1935,7 @@ public class AdPlayer : MonoBehaviour
                 retVal = isRewarded;
             }
 
-            if (MessageBackObject) {
+            if (MessageBackObject && answerCaller) {
                 MessageBackObject.SendMessage("QualatraVideoAdFinished", (bool)retVal, SendMessageOptions.DontRequireReceiver);
             }
 		}
@@ -2143,8 +2147,8 @@ public class AdPlayer : MonoBehaviour
 						}
 						if(debugMessages)
 							Debug.Log("VAD---GetMyAdsPriorityList---->>>>> 8");
-						// Entries are stored as sent. For "adcolony:60,flurry", slot 0 holds
-						// "adcolony:60" and the next list fetch is held back 60 seconds.
+						// For "adcolony:60,flurry", slot 0 holds "adcolony" and the next list
+						// fetch is held back 60 seconds.
 						string[] parts = retStr.Split(","[0]);
 						int partInt = 0;
 						foreach (string part in parts) {
@@ -2159,6 +2163,7 @@ public class AdPlayer : MonoBehaviour
 							Debug.Log("VAD---GetMyAdsPriorityList---->>>>> 9");
 						
 						string[] subParts = adOrder[0].Split(":"[0]);
+						adOrder[0] = subParts[0];
 						if (subParts.Length > 1) {
 							
 							int adOrderStale = 0;
@@ -2949,14 +2954,20 @@ public class AdPlayer : MonoBehaviour
 		if(debugMessages)
 			Debug.Log("VAD*Admob Incentive*********************************** init the ad 1 "+familyApp);
 
-		// The rewarded object is a shared SDK instance, and handlers are added on every call.
-		// After load-failure retries, each event therefore reaches these handlers several times.
+		// The rewarded object is a shared SDK instance that outlives a retry, a stop or a rebuild,
+		// so each handler is taken off before it is added: every event reaches it once.
 		adMobIncentive = RewardBasedVideoAd.Instance;
+		adMobIncentive.OnAdLoaded -= HandleIncentiveLoaded;
 		adMobIncentive.OnAdLoaded += HandleIncentiveLoaded;
+		adMobIncentive.OnAdFailedToLoad -= HandleIncentiveFailedToLoad;
 		adMobIncentive.OnAdFailedToLoad += HandleIncentiveFailedToLoad;
+		adMobIncentive.OnAdOpening -= HandleIncentiveOpened;
 		adMobIncentive.OnAdOpening += HandleIncentiveOpened;
+		adMobIncentive.OnAdClosed -= HandleIncentiveClosed;
 		adMobIncentive.OnAdClosed += HandleIncentiveClosed;
+		adMobIncentive.OnAdLeavingApplication -= HandleIncentiveLeftApplication;
 		adMobIncentive.OnAdLeavingApplication += HandleIncentiveLeftApplication;
+        adMobIncentive.OnAdRewarded -= HandleRewardBasedVideoRewarded;
         adMobIncentive.OnAdRewarded += HandleRewardBasedVideoRewarded;
 		
 		AdRequest adRequest;
@@ -3048,7 +3059,8 @@ public class AdPlayer : MonoBehaviour
 	}
 	
 	void AdmobStop() {
-		adMobInterstitial.Destroy();
+		if (adMobInterstitial != null)
+			adMobInterstitial.Destroy();
 	}
 	
 	public void AdmobInterstitial () {
@@ -3194,7 +3206,8 @@ public class AdPlayer : MonoBehaviour
 	}
 	
 	void AdxStop() {
-		adxInterstitial.Destroy();
+		if (adxInterstitial != null)
+			adxInterstitial.Destroy();
 	}
 	
 	public void AdxInterstitial () {
@@ -3322,7 +3335,8 @@ public class AdPlayer : MonoBehaviour
 	}
 	
 	void AdxStop1() {
-		adxInterstitial1.Destroy();
+		if (adxInterstitial1 != null)
+			adxInterstitial1.Destroy();
 	}
 	
 	
@@ -3464,7 +3478,8 @@ public class AdPlayer : MonoBehaviour
 	}
 	
 	void AdxStop2() {
-		adxInterstitial2.Destroy();
+		if (adxInterstitial2 != null)
+			adxInterstitial2.Destroy();
 	}
 	
 	public void AdxInterstitial2 () {
@@ -3600,7 +3615,8 @@ public class AdPlayer : MonoBehaviour
 	}
 	
 	void AdxStop3() {
-		adxInterstitial3.Destroy();
+		if (adxInterstitial3 != null)
+			adxInterstitial3.Destroy();
 	}
 	
 	public void AdxInterstitial3 () {

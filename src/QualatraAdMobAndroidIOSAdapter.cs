@@ -456,10 +456,13 @@ public class QualatraAdMobAndroidIOSAdapter : MonoBehaviour {
 
 	public void SetPosition (string position)
 	{
-		// "nobanner" only destroys the view; placement and flags stay unchanged.
+		// "nobanner" destroys the view and clears its flags, as a load failure does, so the next
+		// ShowAd or RefreshAd builds a fresh banner; placement stays unchanged.
 		if (bannerView != null && position == "nobanner")
 		{
 			bannerView.Destroy();
+			adLoaded = false;
+			_bannerCreated = false;
 		}
 		else if ((placement != AdPosition.Top && position == "top") || (placement != AdPosition.Bottom && position == "bottom")) {
 		

@@ -29,6 +29,12 @@ public class qualatraInterstitial : MonoBehaviour {
 		showing = true;
 	}
 
+	// Leaving the app ends the ad: the ad player finishes it on resume.
+	void OnApplicationPause (bool paused) {
+		if (paused)
+			showing = false;
+	}
+
 	void OnGUI () {
 		if (!showing)
 			return;

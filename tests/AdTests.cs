@@ -111,6 +111,11 @@ public class AdTests
         Assert.DoesNotContain("videoad_unity_android.pl", printed);
         Assert.Contains("[AdMob] show interstitial", printed);
         Assert.Equal(new[] { true }, Answers);
+
+        // The network that carries the wait is set up and played.
+        Start("admobinterstitial:20", "0");
+        Assert.Contains("[AdMob] show interstitial", Show());
+        Assert.Equal(new[] { true }, Answers);
     }
 
     [Fact]
@@ -134,6 +139,15 @@ public class AdTests
         Assert.Contains("AdMob banner", Screen);
         Assert.NotNull(GameObject.Find("Quit Menu"));
         Assert.NotNull(GameObject.Find("QuitController"));
+
+        // Left and taken up again, the app finishes the in-house ad on resume, answering once.
+        Player.Run(1);
+        Show();
+        Player.Pause(true);
+        Player.Pause(false);
+        Player.Run(1);
+        Assert.Equal(new[] { true, true }, Answers);
+        Assert.DoesNotContain("house_ad_1", Screen);
     }
 
     [Fact]
@@ -164,12 +178,27 @@ public class AdTests
     [Fact]
     public void TheRewardedAdAnswersWhetherItRewarded()
     {
-        Start("admobincentive,admobinterstitial");
+        Start("admobincentive,admobinterstitial", "0", () => Ads.debugMessages = true);
         Assert.True(Ads.areThereIncentiveAds());
         string printed = Show("QualatraShowVideoAdIncentive");
         Assert.Contains("[AdMob] show rewarded video", printed);
         Assert.DoesNotContain("show interstitial", printed);
         Assert.Equal(new[] { true }, Answers);
+
+        // The reload after the next one fails once and is tried again. Then, on an iPhone, where
+        // the close event finishes it, the one after answers once.
+        Player.Run(1);
+        AdRequest.NoFill = true;
+        Ads.gameObject.SendMessage("QualatraShowVideoAdIncentive", GameObject.Find("Game"));
+        for (int i = 0; i < 60 && !Printed.During(Player.Frame).Contains(": no fill"); i++)
+        {
+        }
+        AdRequest.NoFill = false;
+        Player.Run(1);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        printed = Show("QualatraShowVideoAdIncentive");
+        Assert.Single(printed.Split("HandleIncentiveClosed event received").Skip(1));
+        Assert.Equal(new[] { true, true, true }, Answers);
     }
 
     [Fact]
@@ -210,7 +239,10 @@ public class AdTests
     [Fact]
     public void InterstitialsStopOnABadDeviceAndRestartForTheNextAd()
     {
-        Start("adcolony,qualatrainterstitial,admobinterstitial");
+        // Stopped before the networks are set up, they are set up, and restart with the next ad.
+        Start("adcolony,qualatrainterstitial,admobinterstitial", "0", () => Ads.StopAllInterstitial());
+        Assert.True(Ads.adstopped);
+        Ads.RestartAllInterstitial();
         Ads.StopOnBadDeviceInterstitial();
         Assert.False(Ads.adstopped);
         SystemInfo.processorCount = 2;
@@ -341,6 +373,11 @@ public class AdTests
         manager.SendMessage("SetPosition", "nobanner");
         Player.Run(0.1f);
         Assert.DoesNotContain("AdMob banner", Screen);
+        Assert.DoesNotContain("\"mda\"", Screen);
+
+        // Banners come back after a video ad: a new one, as the old view is gone.
+        Show();
+        Assert.Contains("label \"AdMob banner banner-android at the top\"", Screen);
     }
 
     [Fact]
