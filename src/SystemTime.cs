@@ -4,7 +4,7 @@ using UnityEngine;
 public static class SystemTime {
 	public static double time {
 		get {
-			var raw = DateTime.Now.Ticks;
+			var raw = DateTime.UtcNow.Ticks;
 			// Ticks are 100 ns units, so 10,000,000 ticks become 1.0 seconds.
 			var t = raw * 1e-07;
 			return t;

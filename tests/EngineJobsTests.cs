@@ -93,7 +93,7 @@ public class EngineJobsTests
     [Fact]
     public void SystemTimeReadsTheClockAndTimeSinceLaunchGrows()
     {
-        Assert.InRange(SystemTime.time, DateTime.Now.Ticks * 1e-7 - 1, DateTime.Now.Ticks * 1e-7 + 1);
+        Assert.InRange(SystemTime.time, DateTime.UtcNow.Ticks * 1e-7 - 1, DateTime.UtcNow.Ticks * 1e-7 + 1);
         double before = SystemTime.timeSinceLaunch;
         Thread.Sleep(20);
         Assert.True(SystemTime.timeSinceLaunch - before >= 0.015);

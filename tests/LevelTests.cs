@@ -354,6 +354,11 @@ public class LevelTests
         Assert.False(cam.orthographic);
         Assert.Equal(3, cam.transform.localPosition.y, 0);
         Assert.Equal(-6, cam.transform.localPosition.z, 0);
+
+        // From a camera tilted a little up, the back view (tilted down) is reached the short way.
+        cam.transform.rotation = Quaternion.Euler(-5, 0, 0);
+        Player.Frame();
+        Assert.InRange(cam.transform.forward.y, -0.35f, 0.1f);
     }
 
     [Fact]

@@ -73,9 +73,9 @@ namespace BelvoNex
 
                 // Each frame closes a fixed share of the remaining gap. At 60 fps with smooth 5.3
                 // that is 1/60 * 5.3 ≈ 0.09, about 9% per frame.
-                ViralLeader.instance.cameraTransform.rotation = Quaternion.Euler(Vector3.Lerp(ViralLeader.instance.cameraTransform.rotation.eulerAngles,
-                                                                                              cameraViewTop.rotation.eulerAngles,
-                                                                                              Time.deltaTime * smooth));
+                ViralLeader.instance.cameraTransform.rotation = Quaternion.Lerp(ViralLeader.instance.cameraTransform.rotation,
+                                                                                cameraViewTop.rotation,
+                                                                                Time.deltaTime * smooth);
 
                 if (false == ViralLeader.instance.cameraTransform.GetComponent<Camera>().orthographic)
                 {
@@ -89,9 +89,9 @@ namespace BelvoNex
                                                                                   cameraViewBack.localPosition,
                                                                                   Time.deltaTime * smooth);
 
-                ViralLeader.instance.cameraTransform.rotation = Quaternion.Euler(Vector3.Lerp(ViralLeader.instance.cameraTransform.rotation.eulerAngles,
-                                                                                              cameraViewBack.rotation.eulerAngles,
-                                                                                              Time.deltaTime * smooth));
+                ViralLeader.instance.cameraTransform.rotation = Quaternion.Lerp(ViralLeader.instance.cameraTransform.rotation,
+                                                                                cameraViewBack.rotation,
+                                                                                Time.deltaTime * smooth);
 
                 ViralLeader.instance.cameraTransform.forward = Vector3.Lerp(ViralLeader.instance.cameraTransform.forward,
                                                                             cameraViewBack.forward,
