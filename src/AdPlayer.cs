@@ -1153,7 +1153,7 @@ public class AdPlayer : MonoBehaviour
                 }
 
                 if (MessageBackObject) {
-                    MessageBackObject.SendMessage("QualatraVideoAdFinished", (bool)retVal, SendMessageOptions.DontRequireReceiver);
+                    MessageBackObject.SendMessage("QualatraVideoAdFinished", retVal, SendMessageOptions.DontRequireReceiver);
                 }
             }
 		} else {
@@ -1168,7 +1168,7 @@ public class AdPlayer : MonoBehaviour
             }
 
             if (MessageBackObject) {
-                MessageBackObject.SendMessage("QualatraVideoAdFinished", (bool)retVal, SendMessageOptions.DontRequireReceiver);
+                MessageBackObject.SendMessage("QualatraVideoAdFinished", retVal, SendMessageOptions.DontRequireReceiver);
             }
         }
 	}
@@ -1936,7 +1936,7 @@ public class AdPlayer : MonoBehaviour
             }
 
             if (MessageBackObject && answerCaller) {
-                MessageBackObject.SendMessage("QualatraVideoAdFinished", (bool)retVal, SendMessageOptions.DontRequireReceiver);
+                MessageBackObject.SendMessage("QualatraVideoAdFinished", retVal, SendMessageOptions.DontRequireReceiver);
             }
 		}
 		
@@ -2218,7 +2218,7 @@ public class AdPlayer : MonoBehaviour
             }
 
             if (MessageBackObject) {
-                MessageBackObject.SendMessage("QualatraVideoAdFinished", (bool)retVal, SendMessageOptions.DontRequireReceiver);
+                MessageBackObject.SendMessage("QualatraVideoAdFinished", retVal, SendMessageOptions.DontRequireReceiver);
             }
         }
 		
