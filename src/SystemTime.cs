@@ -4,10 +4,8 @@ using UnityEngine;
 public static class SystemTime {
 	public static double time {
 		get {
-			var raw = DateTime.UtcNow.Ticks;
 			// Ticks are 100 ns units, so 10,000,000 ticks become 1.0 seconds.
-			var t = raw * 1e-07;
-			return t;
+			return DateTime.UtcNow.Ticks * 1e-07;
 		}
 	}
 

@@ -25,8 +25,7 @@ namespace BelvoNex
             AudioObject[] audioObjectsInCategory = AudioController.GetPlayingAudioObjectsInCategory("Game Music", true);
             for (int index = 0; index < audioObjectsInCategory.Length; ++index)
             {
-                AudioObject audioObject = audioObjectsInCategory[index];
-                audioObject.DestroyAudioObject();
+                audioObjectsInCategory[index].DestroyAudioObject();
             }
             AudioController.PauseCategory("Game Music", 0f);
         }
