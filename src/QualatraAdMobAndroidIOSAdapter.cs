@@ -135,7 +135,7 @@ public class QualatraAdMobAndroidIOSAdapter : MonoBehaviour {
 			// Finally, call Build on the instance to generate an
 			// AdRequest which can be passed to LoadAd.
 			return new AdRequest.Builder()
-					.AddTestDevice("SIMULATOR")		// Simulator.
+					.AddTestDevice(AdRequest.TestDeviceSimulator)		// Simulator.
 					.AddTestDevice("0123456789ABCDEF0123456789ABCDEF")        // Test Device 2
 
 					// An extra piece of targeting information.
